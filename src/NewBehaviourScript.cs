@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// This class has no behaviour: Start and Update are both empty.
+/// </summary>
+public class NewBehaviourScript : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}
