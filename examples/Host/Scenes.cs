@@ -81,7 +81,7 @@ public static class Scenes
         lineMaker.notesSpeedIndicator = Engine.Prefab(speedLabel.gameObject);
 
         NotesSettingManager settings = Make("NotesSettingManager").AddComponent<NotesSettingManager>();
-        settings.colors = new List<Color> { new Color(1, 0, 0), new Color(0, 1, 0), new Color(0.5f, 0.5f, 1) };
+        settings.colors = new List<Color> { new Color(1, 0.5f, 0.5f), new Color(0, 1, 0), new Color(0.5f, 0.5f, 1) };
         settings.currentColor = settings.colors[0];
         settings.colorSlider = Make("ColorSlider").AddComponent<Slider>();
         settings.whiteSlider = Make("WhiteSlider").AddComponent<Slider>();
