@@ -47,11 +47,11 @@ namespace UnityEngine
         {
             Time.deltaTime = deltaTime;
             components.RemoveAll(c => !c.gameObject.inScene);
-            foreach (AudioSource source in components.OfType<AudioSource>().Where(s => s.gameObject.inScene && s.isPlaying))
+            foreach (AudioSource source in components.OfType<AudioSource>().Where(s => s.isPlaying))
             {
                 source.time += deltaTime;
             }
-            List<MonoBehaviour> behaviours = components.OfType<MonoBehaviour>().Where(b => b.gameObject.inScene).ToList();
+            List<MonoBehaviour> behaviours = components.OfType<MonoBehaviour>().ToList();
             foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.started))
             {
                 behaviour.started = true;
