@@ -20,15 +20,22 @@ public class NotesMaker : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-
+        // DeleteNotes asks for a redraw by setting reloadNotes, which GameManager counts down
+        if (gameManager.reloadNotes == 1)
+        {
+            Write();
+        }
     }
 
     /// <summary>
     /// The old objects are found as children, since GameManager may clear notes before calling
     /// this; a note {beat, beatDivide, divide, ...} sits at the height NotesSpeedIndicator uses.
+    /// The beat is worked out from playingTime first, so a scroll in this frame is included.
     /// </summary>
     public void Write()
     {
+        gameManager.currentBeat = gameManager.CalculateCurrntBeat(gameManager.playingTime);
+
         foreach (Transform child in transform)
         {
             Destroy(child.gameObject);

@@ -107,9 +107,11 @@ public class EditingTests : EditorTest
         Assert.Equal(1, gameManager.pushNotingInfo);
         Assert.Equal(2, gameManager.easyNotes[1].Count);
 
+        Scenes.Find<NotesMaker>("NotesMaker").Write();
         gameManager.DeleteNotes(new List<int> { 0, 0 });
         Assert.Equal(new[] { 2f, 4 }, gameManager.easyNotes.Select(g => g[0][0]));
-        Assert.Equal(2, gameManager.reloadNotes);
+        Run("frames 2");
+        Assert.Equal(3, DrawnNotes());
     }
 
     [Fact]

@@ -122,6 +122,11 @@ public class TimelineTests : EditorTest
         Assert.Equal("音楽をロードできませんでした。", ErrorText);
     }
 
+    static float NoteHeight()
+    {
+        return Scenes.Find<NotesMaker>("NotesMaker").notes.Single().transform.position.y;
+    }
+
     [Fact]
     public void WheelAndArrowsScrollAtTheirSpeedsWithinTheTrack()
     {
@@ -129,8 +134,10 @@ public class TimelineTests : EditorTest
         Run("type Bpm 120");
         gameManager.easyNotes.Add(new List<List<float>> { new List<float> { 2, 4, 0, 1 } });
 
-        Run("wheel 0.1");
+        Run("wheel 0.1", "frames 3");
         Assert.Equal(0.5f, gameManager.playingTime, 3);
+        Assert.Equal(-2, NoteHeight(), 3);
+        Assert.Equal(-4, Scenes.Find("SpeedText").transform.position.y, 3);
         Run("hold UpArrow LeftShift 6");
         Assert.Equal(2.5f, gameManager.playingTime, 3);
         Run("hold DownArrow LeftAlt 6");
@@ -141,9 +148,7 @@ public class TimelineTests : EditorTest
         Assert.Equal(3, gameManager.playingTime);
         Run("wheel -10");
         Assert.Equal(0, gameManager.playingTime);
-
-        GameObject note = Scenes.Find<NotesMaker>("NotesMaker").notes.Single();
-        Assert.Equal((2 - gameManager.currentBeat - gameManager.beatRemainder) * gameManager.beatLinePosition - 3, note.transform.position.y, 3);
+        Assert.Equal(-1, NoteHeight(), 3);
     }
 
     [Theory]
