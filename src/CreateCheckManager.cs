@@ -96,14 +96,19 @@ public class CreateCheckManager : MonoBehaviour
         gameManager.musicDataPath = musicDataPath;
         gameManager.saveDataPathInput.GetComponent<TMP_InputField>().text = fullPath;
         gameManager.musicDataPathInput.GetComponent<TMP_InputField>().text = musicDataPath;
-        // Every chart list is replaced with an empty one, so nothing from the previously open
-        // chart leaks into the new file.
+        // Every chart list is replaced with an empty one, and every speed list with its single
+        // default entry, so nothing from the previously open chart leaks into the new file.
         gameManager.bpm = new List<List<float>>();
         gameManager.easyNotes = new List<List<List<float>>>();
         gameManager.normalNotes = new List<List<List<float>>>();
         gameManager.hardNotes = new List<List<List<float>>>();
         gameManager.masterNotes = new List<List<List<float>>>();
+        gameManager.easyNotesSpeed = new List<List<float>>(){new List<float>(){0, 4, 0, 1}};
+        gameManager.normalNotesSpeed = new List<List<float>>(){new List<float>(){0, 4, 0, 1}};
+        gameManager.hardNotesSpeed = new List<List<float>>(){new List<float>(){0, 4, 0, 1}};
+        gameManager.masterNotesSpeed = new List<List<float>>(){new List<float>(){0, 4, 0, 1}};
         gameManager.composerName = "";
+        gameManager.isWrite = true;
         // The empty chart is written first and then read back, so the editor's state matches the
         // file on disk.
         gameManager.saver.Save();

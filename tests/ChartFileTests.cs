@@ -47,6 +47,25 @@ public class ChartFileTests : EditorTest
         Assert.True(gameManager.isAbleToOperate);
     }
 
+    [Fact]
+    public void NewChartStartsWithDefaultSpeedsAndNoOldNotes()
+    {
+        SaveChart(folder + "/old.dat");
+        gameManager.saver.Load();
+        string wav = Wav("song.wav", 3);
+        Run("press Master", "frames 2");
+
+        Run("press New", "type CreateFolder " + folder, "type CreateMusic " + wav, "type CreateName fresh", "press CreateOK", "frames 2");
+
+        Assert.Equal(new[] { "1" }, UnityEngine.Engine.objects.Where(o => o.name == "SpeedText").Select(o => o.GetComponent<TMPro.TextMeshProUGUI>().text));
+        Assert.DoesNotContain(UnityEngine.Engine.objects, o => o.name == "Note(Clone)");
+        gameManager.saver.Load();
+        foreach (List<List<float>> speeds in new[] { gameManager.easyNotesSpeed, gameManager.normalNotesSpeed, gameManager.hardNotesSpeed, gameManager.masterNotesSpeed })
+        {
+            Assert.Equal(new[] { 0f, 4, 0, 1 }, speeds.Single());
+        }
+    }
+
     [Theory]
     [InlineData(0, "saveDataPathが存在しないパスを指定しています。\n正しいパスを指定してください。")]
     [InlineData(1, "MusicPathが存在しないパスを指定しています。\n正しいパスを指定してください。")]
