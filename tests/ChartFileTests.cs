@@ -57,8 +57,8 @@ public class ChartFileTests : EditorTest
 
         Run("press New", "type CreateFolder " + folder, "type CreateMusic " + wav, "type CreateName fresh", "press CreateOK", "frames 2");
 
-        Assert.Equal(new[] { "1" }, UnityEngine.Engine.objects.Where(o => o.name == "SpeedText").Select(o => o.GetComponent<TMPro.TextMeshProUGUI>().text));
-        Assert.DoesNotContain(UnityEngine.Engine.objects, o => o.name == "Note(Clone)");
+        Assert.Equal(new[] { "1" }, SpeedLabels());
+        Assert.Equal(0, DrawnNotes());
         gameManager.saver.Load();
         foreach (List<List<float>> speeds in new[] { gameManager.easyNotesSpeed, gameManager.normalNotesSpeed, gameManager.hardNotesSpeed, gameManager.masterNotesSpeed })
         {

@@ -17,11 +17,6 @@ public class EditingTests : EditorTest
         return Scenes.Find<Image>(button).color;
     }
 
-    static int DrawnNotes()
-    {
-        return Engine.objects.Count(o => o.name == "Note(Clone)");
-    }
-
     [Fact]
     public void DifficultyButtonsSwitchTintAndRedrawOnlyTheNewNotes()
     {
@@ -38,7 +33,7 @@ public class EditingTests : EditorTest
         Assert.Equal(4, DrawnNotes());
         Assert.Equal(4, Scenes.Find<NotesMaker>("NotesMaker").notes.Count);
         Assert.Equal(new[] { -2f, -1.5f, -1, 0 }, Engine.objects.Where(o => o.name == "Note(Clone)").Select(o => o.transform.position.y).OrderBy(y => y));
-        Assert.Equal(new[] { "1", "4" }, Engine.objects.Where(o => o.name == "SpeedText").Select(o => o.GetComponent<TMPro.TextMeshProUGUI>().text));
+        Assert.Equal(new[] { "1", "4" }, SpeedLabels());
 
         gameManager.isAbleToChangeDifficulty = false;
         Run("press Easy", "frames 2");

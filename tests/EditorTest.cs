@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using NAudio.Wave;
 using TMPro;
 using UnityEngine;
@@ -31,6 +33,17 @@ public abstract class EditorTest : IDisposable
     protected AudioPlayerManager AudioPlayer => Scenes.Find<AudioPlayerManager>("AudioPlayer");
 
     protected string ErrorText => Scenes.Find("ErrorText")?.GetComponent<TextMeshProUGUI>().text;
+
+    protected static int DrawnNotes()
+    {
+        return Engine.objects.Count(o => o.name == "Note(Clone)");
+    }
+
+    /// <summary>The texts of the speed labels shown.</summary>
+    protected static IEnumerable<string> SpeedLabels()
+    {
+        return Engine.objects.Where(o => o.name == "SpeedText").Select(o => o.GetComponent<TextMeshProUGUI>().text);
+    }
 
     protected static void Run(params string[] lines)
     {

@@ -61,7 +61,7 @@ public class TimelineTests : EditorTest
         Run("type NotesSpeed 2", "frames 1");
 
         Assert.Equal(new[] { 0f, 4, 0, 1, 4, 4, 1, 2 }, gameManager.easyNotesSpeed.SelectMany(s => s));
-        Assert.Equal(new[] { "1", "2" }, Engine.objects.Where(o => o.name == "SpeedText").Select(o => o.GetComponent<TextMeshProUGUI>().text));
+        Assert.Equal(new[] { "1", "2" }, SpeedLabels());
 
         Run("type NotesSpeed 3");
         Assert.Equal(new[] { 4f, 4, 1, 3 }, gameManager.easyNotesSpeed[1]);
