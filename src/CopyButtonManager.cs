@@ -90,18 +90,18 @@ public class CopyButtonManager : MonoBehaviour
     public void ChangeEasy(){
         switch(difficulty){
             case 2:
-                // Only the list references are assigned, so afterwards both difficulties share the
-                // same lists until one of them is replaced.
-                gameManager.normalNotes = gameManager.easyNotes;
-                gameManager.normalNotesSpeed = gameManager.easyNotesSpeed;
+                // The lists are copied, not shared, so a later edit to one difficulty leaves the
+                // other as it was.
+                gameManager.easyNotes = gameManager.normalNotes.ConvertAll(x => x.ConvertAll(y => new List<float>(y)));
+                gameManager.easyNotesSpeed = gameManager.normalNotesSpeed.ConvertAll(x => new List<float>(x));
                 break;
             case 3:
-                gameManager.hardNotes = gameManager.easyNotes;
-                gameManager.hardNotesSpeed = gameManager.easyNotesSpeed;
+                gameManager.easyNotes = gameManager.hardNotes.ConvertAll(x => x.ConvertAll(y => new List<float>(y)));
+                gameManager.easyNotesSpeed = gameManager.hardNotesSpeed.ConvertAll(x => new List<float>(x));
                 break;
             case 4:
-                gameManager.masterNotes = gameManager.easyNotes;
-                gameManager.masterNotesSpeed = gameManager.easyNotesSpeed;
+                gameManager.easyNotes = gameManager.masterNotes.ConvertAll(x => x.ConvertAll(y => new List<float>(y)));
+                gameManager.easyNotesSpeed = gameManager.masterNotesSpeed.ConvertAll(x => new List<float>(x));
                 break;
         }
     }
@@ -109,16 +109,16 @@ public class CopyButtonManager : MonoBehaviour
     public void ChangeNormal(){
         switch(difficulty){
             case 1:
-                gameManager.easyNotes = gameManager.normalNotes;
-                gameManager.easyNotesSpeed = gameManager.normalNotesSpeed;
+                gameManager.normalNotes = gameManager.easyNotes.ConvertAll(x => x.ConvertAll(y => new List<float>(y)));
+                gameManager.normalNotesSpeed = gameManager.easyNotesSpeed.ConvertAll(x => new List<float>(x));
                 break;
             case 3:
-                gameManager.hardNotes = gameManager.normalNotes;
-                gameManager.hardNotesSpeed = gameManager.normalNotesSpeed;
+                gameManager.normalNotes = gameManager.hardNotes.ConvertAll(x => x.ConvertAll(y => new List<float>(y)));
+                gameManager.normalNotesSpeed = gameManager.hardNotesSpeed.ConvertAll(x => new List<float>(x));
                 break;
             case 4:
-                gameManager.masterNotes = gameManager.normalNotes;
-                gameManager.masterNotesSpeed = gameManager.normalNotesSpeed;
+                gameManager.normalNotes = gameManager.masterNotes.ConvertAll(x => x.ConvertAll(y => new List<float>(y)));
+                gameManager.normalNotesSpeed = gameManager.masterNotesSpeed.ConvertAll(x => new List<float>(x));
                 break;
         }
     }
@@ -126,16 +126,16 @@ public class CopyButtonManager : MonoBehaviour
     public void ChangeHard(){
         switch(difficulty){
             case 1:
-                gameManager.easyNotes = gameManager.hardNotes;
-                gameManager.easyNotesSpeed = gameManager.hardNotesSpeed;
+                gameManager.hardNotes = gameManager.easyNotes.ConvertAll(x => x.ConvertAll(y => new List<float>(y)));
+                gameManager.hardNotesSpeed = gameManager.easyNotesSpeed.ConvertAll(x => new List<float>(x));
                 break;
             case 2:
-                gameManager.normalNotes = gameManager.hardNotes;
-                gameManager.normalNotesSpeed = gameManager.hardNotesSpeed;
+                gameManager.hardNotes = gameManager.normalNotes.ConvertAll(x => x.ConvertAll(y => new List<float>(y)));
+                gameManager.hardNotesSpeed = gameManager.normalNotesSpeed.ConvertAll(x => new List<float>(x));
                 break;
             case 4:
-                gameManager.masterNotes = gameManager.hardNotes;
-                gameManager.masterNotesSpeed = gameManager.hardNotesSpeed;
+                gameManager.hardNotes = gameManager.masterNotes.ConvertAll(x => x.ConvertAll(y => new List<float>(y)));
+                gameManager.hardNotesSpeed = gameManager.masterNotesSpeed.ConvertAll(x => new List<float>(x));
                 break;
         }
     }
@@ -143,16 +143,16 @@ public class CopyButtonManager : MonoBehaviour
     public void ChangeMaster(){
         switch(difficulty){
             case 1:
-                gameManager.easyNotes = gameManager.masterNotes;
-                gameManager.easyNotesSpeed = gameManager.masterNotesSpeed;
+                gameManager.masterNotes = gameManager.easyNotes.ConvertAll(x => x.ConvertAll(y => new List<float>(y)));
+                gameManager.masterNotesSpeed = gameManager.easyNotesSpeed.ConvertAll(x => new List<float>(x));
                 break;
             case 2:
-                gameManager.normalNotes = gameManager.masterNotes;
-                gameManager.normalNotesSpeed = gameManager.masterNotesSpeed;
+                gameManager.masterNotes = gameManager.normalNotes.ConvertAll(x => x.ConvertAll(y => new List<float>(y)));
+                gameManager.masterNotesSpeed = gameManager.normalNotesSpeed.ConvertAll(x => new List<float>(x));
                 break;
             case 3:
-                gameManager.hardNotes = gameManager.masterNotes;
-                gameManager.hardNotesSpeed = gameManager.masterNotesSpeed;
+                gameManager.masterNotes = gameManager.hardNotes.ConvertAll(x => x.ConvertAll(y => new List<float>(y)));
+                gameManager.masterNotesSpeed = gameManager.hardNotesSpeed.ConvertAll(x => new List<float>(x));
                 break;
         }
     }

@@ -52,8 +52,8 @@ public class EditingTests : EditorTest
         Assert.False(gameManager.isAbleToOperate);
         Assert.Equal(1f, Tint("SourceEasy").r);
         Assert.Equal(0.5f, Tint("SourceNormal").r);
-        Assert.Same(gameManager.normalNotes, gameManager.easyNotes);
-        Assert.Same(gameManager.normalNotesSpeed, gameManager.easyNotesSpeed);
+        Assert.Equal(new[] { 1f, 4, 0, 1 }, gameManager.normalNotes.Single().Single());
+        Assert.Equal(new[] { 0f, 4, 0, 1 }, gameManager.normalNotesSpeed.Single());
 
         Run("press SourceHard", "press ChangeClear");
         Assert.Empty(gameManager.hardNotes);
@@ -62,7 +62,11 @@ public class EditingTests : EditorTest
         Run("press CopyClose");
         Assert.Null(Scenes.Find("CopyDialog(Clone)"));
         Assert.True(gameManager.isAbleToOperate);
-        Assert.Equal(2, DrawnNotes());
+        Assert.Equal(1, DrawnNotes());
+
+        // An edit to the copy leaves the source as it was.
+        Run("press Normal", "type NotesSpeed 3");
+        Assert.Equal(new[] { 0f, 4, 0, 1 }, gameManager.easyNotesSpeed.Single());
     }
 
     [Fact]
