@@ -3,6 +3,7 @@ using System.IO;
 using UnityEngine;
 using System.Linq;
 using System.Text;
+using System.Globalization;
 
 /// <summary>
 /// Saves and loads a chart as a binary file of sections, each a 20-byte header holding its length
@@ -74,7 +75,7 @@ public class Saver : MonoBehaviour
     {
       for (int j = 0; j < gameManagerScript.bpm[i].Count; j++)
       {
-        bpmsString += gameManagerScript.bpm[i][j].ToString();
+        bpmsString += gameManagerScript.bpm[i][j].ToString(CultureInfo.InvariantCulture);
         bpmsString += ",";
       }
       // Drops the trailing ','; an empty inner list would drop the previous '~' instead.
@@ -92,7 +93,7 @@ public class Saver : MonoBehaviour
       {
         for (int k = 0; k < gameManagerScript.easyNotes[i][j].Count; k++)
         {
-          easyNotesString += gameManagerScript.easyNotes[i][j][k].ToString();
+          easyNotesString += gameManagerScript.easyNotes[i][j][k].ToString(CultureInfo.InvariantCulture);
           easyNotesString += ",";
         }
         easyNotesString = easyNotesString.Remove(easyNotesString.Length - 1);
@@ -109,7 +110,7 @@ public class Saver : MonoBehaviour
       {
         for (int k = 0; k < gameManagerScript.normalNotes[i][j].Count; k++)
         {
-          normalNotesString += gameManagerScript.normalNotes[i][j][k].ToString();
+          normalNotesString += gameManagerScript.normalNotes[i][j][k].ToString(CultureInfo.InvariantCulture);
           normalNotesString += ",";
         }
         normalNotesString = normalNotesString.Remove(normalNotesString.Length - 1);
@@ -126,7 +127,7 @@ public class Saver : MonoBehaviour
       {
         for (int k = 0; k < gameManagerScript.hardNotes[i][j].Count; k++)
         {
-          hardNotesString += gameManagerScript.hardNotes[i][j][k].ToString();
+          hardNotesString += gameManagerScript.hardNotes[i][j][k].ToString(CultureInfo.InvariantCulture);
           hardNotesString += ",";
         }
         hardNotesString = hardNotesString.Remove(hardNotesString.Length - 1);
@@ -143,7 +144,7 @@ public class Saver : MonoBehaviour
       {
         for (int k = 0; k < gameManagerScript.masterNotes[i][j].Count; k++)
         {
-          masterNotesString += gameManagerScript.masterNotes[i][j][k].ToString();
+          masterNotesString += gameManagerScript.masterNotes[i][j][k].ToString(CultureInfo.InvariantCulture);
           masterNotesString += ",";
         }
         masterNotesString = masterNotesString.Remove(masterNotesString.Length - 1);
@@ -158,7 +159,7 @@ public class Saver : MonoBehaviour
     {
       for (int j = 0; j < gameManagerScript.easyNotesSpeed[i].Count; j++)
       {
-        easySpeed += gameManagerScript.easyNotesSpeed[i][j].ToString();
+        easySpeed += gameManagerScript.easyNotesSpeed[i][j].ToString(CultureInfo.InvariantCulture);
         easySpeed += ",";
       }
       easySpeed = easySpeed.Remove(easySpeed.Length - 1);
@@ -170,7 +171,7 @@ public class Saver : MonoBehaviour
     {
       for (int j = 0; j < gameManagerScript.normalNotesSpeed[i].Count; j++)
       {
-        normalSpeed += gameManagerScript.normalNotesSpeed[i][j].ToString();
+        normalSpeed += gameManagerScript.normalNotesSpeed[i][j].ToString(CultureInfo.InvariantCulture);
         normalSpeed += ",";
       }
       normalSpeed = normalSpeed.Remove(normalSpeed.Length - 1);
@@ -182,7 +183,7 @@ public class Saver : MonoBehaviour
     {
       for (int j = 0; j < gameManagerScript.hardNotesSpeed[i].Count; j++)
       {
-        hardSpeed += gameManagerScript.hardNotesSpeed[i][j].ToString();
+        hardSpeed += gameManagerScript.hardNotesSpeed[i][j].ToString(CultureInfo.InvariantCulture);
         hardSpeed += ",";
       }
       hardSpeed = hardSpeed.Remove(hardSpeed.Length - 1);
@@ -194,7 +195,7 @@ public class Saver : MonoBehaviour
     {
       for (int j = 0; j < gameManagerScript.masterNotesSpeed[i].Count; j++)
       {
-        masterSpeed += gameManagerScript.masterNotesSpeed[i][j].ToString();
+        masterSpeed += gameManagerScript.masterNotesSpeed[i][j].ToString(CultureInfo.InvariantCulture);
         masterSpeed += ",";
       }
       masterSpeed = masterSpeed.Remove(masterSpeed.Length - 1);
@@ -366,7 +367,7 @@ public class Saver : MonoBehaviour
     {
       for (int i = 0; i < bpmsStringList.Count; i++)
       {
-        List<float> bpmList = bpmsStringList[i].Split(',').ToList().ConvertAll(x => float.Parse(x));
+        List<float> bpmList = bpmsStringList[i].Split(',').ToList().ConvertAll(x => float.Parse(x, CultureInfo.InvariantCulture));
         gameManagerScript.bpm.Add(bpmList);
       }
     }
@@ -385,7 +386,7 @@ public class Saver : MonoBehaviour
         List<List<float>> easyNotesInBPMList = new List<List<float>>();
         for (int j = 0; j < easyNotesInBPMStringList.Count; j++)
         {
-          List<float> easyNoteList = easyNotesInBPMStringList[j].Split(',').ToList().ConvertAll(x => float.Parse(x));
+          List<float> easyNoteList = easyNotesInBPMStringList[j].Split(',').ToList().ConvertAll(x => float.Parse(x, CultureInfo.InvariantCulture));
           easyNotesInBPMList.Add(easyNoteList);
         }
         gameManagerScript.easyNotes.Add(easyNotesInBPMList);
@@ -404,7 +405,7 @@ public class Saver : MonoBehaviour
         List<List<float>> normalNotesInBPMList = new List<List<float>>();
         for (int j = 0; j < normalNotesInBPMStringList.Count; j++)
         {
-          List<float> normalNoteList = normalNotesInBPMStringList[j].Split(',').ToList().ConvertAll(x => float.Parse(x));
+          List<float> normalNoteList = normalNotesInBPMStringList[j].Split(',').ToList().ConvertAll(x => float.Parse(x, CultureInfo.InvariantCulture));
           normalNotesInBPMList.Add(normalNoteList);
         }
         gameManagerScript.normalNotes.Add(normalNotesInBPMList);
@@ -423,7 +424,7 @@ public class Saver : MonoBehaviour
         List<List<float>> hardNotesInBPMList = new List<List<float>>();
         for (int j = 0; j < hardNotesInBPMStringList.Count; j++)
         {
-          List<float> hardNoteList = hardNotesInBPMStringList[j].Split(',').ToList().ConvertAll(x => float.Parse(x));
+          List<float> hardNoteList = hardNotesInBPMStringList[j].Split(',').ToList().ConvertAll(x => float.Parse(x, CultureInfo.InvariantCulture));
           hardNotesInBPMList.Add(hardNoteList);
         }
         gameManagerScript.hardNotes.Add(hardNotesInBPMList);
@@ -442,7 +443,7 @@ public class Saver : MonoBehaviour
         List<List<float>> masterNotesInBPMList = new List<List<float>>();
         for (int j = 0; j < masterNotesInBPMStringList.Count; j++)
         {
-          List<float> masterNoteList = masterNotesInBPMStringList[j].Split(',').ToList().ConvertAll(x => float.Parse(x));
+          List<float> masterNoteList = masterNotesInBPMStringList[j].Split(',').ToList().ConvertAll(x => float.Parse(x, CultureInfo.InvariantCulture));
           masterNotesInBPMList.Add(masterNoteList);
         }
         gameManagerScript.masterNotes.Add(masterNotesInBPMList);
@@ -492,7 +493,7 @@ public class Saver : MonoBehaviour
     {
       for (int i = 0; i < easySpeedStringList.Count; i++)
       {
-        List<float> speedList = easySpeedStringList[i].Split(',').ToList().ConvertAll(x => float.Parse(x));
+        List<float> speedList = easySpeedStringList[i].Split(',').ToList().ConvertAll(x => float.Parse(x, CultureInfo.InvariantCulture));
         gameManagerScript.easyNotesSpeed.Add(speedList);
       }
     }
@@ -508,7 +509,7 @@ public class Saver : MonoBehaviour
     {
       for (int i = 0; i < normalSpeedStringList.Count; i++)
       {
-        List<float> speedList = normalSpeedStringList[i].Split(',').ToList().ConvertAll(x => float.Parse(x));
+        List<float> speedList = normalSpeedStringList[i].Split(',').ToList().ConvertAll(x => float.Parse(x, CultureInfo.InvariantCulture));
         gameManagerScript.normalNotesSpeed.Add(speedList);
       }
     }
@@ -523,7 +524,7 @@ public class Saver : MonoBehaviour
     {
       for (int i = 0; i < hardSpeedStringList.Count; i++)
       {
-        List<float> speedList = hardSpeedStringList[i].Split(',').ToList().ConvertAll(x => float.Parse(x));
+        List<float> speedList = hardSpeedStringList[i].Split(',').ToList().ConvertAll(x => float.Parse(x, CultureInfo.InvariantCulture));
         gameManagerScript.hardNotesSpeed.Add(speedList);
       }
     }
@@ -538,7 +539,7 @@ public class Saver : MonoBehaviour
     {
       for (int i = 0; i < masterSpeedStringList.Count; i++)
       {
-        List<float> speedList = masterSpeedStringList[i].Split(',').ToList().ConvertAll(x => float.Parse(x));
+        List<float> speedList = masterSpeedStringList[i].Split(',').ToList().ConvertAll(x => float.Parse(x, CultureInfo.InvariantCulture));
         gameManagerScript.masterNotesSpeed.Add(speedList);
       }
     }

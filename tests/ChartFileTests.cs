@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -110,6 +111,28 @@ public class ChartFileTests : EditorTest
         Assert.Equal(4, saved.Split("0,4,0,1").Length - 1);
         Assert.Null(Scenes.Find("SavingOrLoading(Clone)"));
         Assert.True(gameManager.isAbleToOperate);
+    }
+
+    [Fact]
+    public void FractionsReadBackUnderACommaDecimalLocale()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            gameManager.bpm = new List<List<float>> { new List<float> { 0, 120.5f } };
+            gameManager.easyNotesSpeed.Add(new List<float> { 2, 4, 1, 0.5f });
+            gameManager.saveDataPath = folder + "/chart.dat";
+            gameManager.saver.Save();
+            gameManager.saver.Load();
+
+            Assert.Equal(new[] { 0f, 120.5f }, gameManager.bpm.Single());
+            Assert.Equal(new[] { 2f, 4, 1, 0.5f }, gameManager.easyNotesSpeed[1]);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Theory]
