@@ -396,15 +396,15 @@ public class GameManager : MonoBehaviour
             else
             {
                 string str = saveDataPath;
-                // Trims characters back to the last '/' to get the folder. Paths that only use '\'
-                // shrink to an empty string.
-                while (str.Length > 0 && str.Substring(str.Length - 1) != "/")
+                // Trims characters back to the last '/' or system separator to get the folder. A
+                // bare file name shrinks to an empty string, the current folder.
+                while (str.Length > 0 && str.Substring(str.Length - 1) != "/" && str.Substring(str.Length - 1) != Path.DirectorySeparatorChar.ToString())
                 {
                     str = str.Remove(str.Length - 1);
                 }
 
 
-                if (Directory.Exists(str))
+                if (str.Length == 0 || Directory.Exists(str))
                 {
                     CreateSaveCheck("新しくセーブデータを作成します。よろしいですか？");
                 }

@@ -308,7 +308,7 @@ public class Saver : MonoBehaviour
     string path = gameManagerScript.saveDataPath;
     if (gameManagerScript.isBackUp)
     {
-      path = Path.GetDirectoryName(path) + "/" + Path.GetFileNameWithoutExtension(path) + "_backUp.dat";
+      path = Path.Combine(Path.GetDirectoryName(path), Path.GetFileNameWithoutExtension(path) + "_backUp.dat");
     }
     Debug.Log(path);
     // FileMode.Create replaces any existing file at the path.

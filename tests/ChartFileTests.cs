@@ -114,6 +114,26 @@ public class ChartFileTests : EditorTest
     }
 
     [Fact]
+    public void BareFileNameIsSavedAndBackedUpInTheCurrentFolder()
+    {
+        string current = Directory.GetCurrentDirectory();
+        Directory.SetCurrentDirectory(folder);
+        try
+        {
+            Run("type SaveDataPath chart.dat", "press Save", "press SaveYes", "frames 2");
+            gameManager.isBackUp = true;
+            gameManager.saver.Save();
+
+            Assert.True(File.Exists(folder + "/chart.dat"));
+            Assert.True(File.Exists(folder + "/chart_backUp.dat"));
+        }
+        finally
+        {
+            Directory.SetCurrentDirectory(current);
+        }
+    }
+
+    [Fact]
     public void FractionsReadBackUnderACommaDecimalLocale()
     {
         CultureInfo culture = CultureInfo.CurrentCulture;
