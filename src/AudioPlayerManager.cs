@@ -36,14 +36,14 @@ public class AudioPlayerManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Only ".mp3" and ".wav" extensions are handled, compared case-sensitively; any other
+    /// Only ".mp3" and ".wav" extensions are handled, in any case; any other
     /// extension makes the coroutine end without loading or reporting anything.
     /// </summary>
     private IEnumerator LoadAudio()
     {
         string url = "file:///" + fileName;
 
-        if(Path.GetExtension(url) == ".mp3"){
+        if(Path.GetExtension(url).ToLower() == ".mp3"){
             using(UnityWebRequest request = UnityWebRequestMultimedia.GetAudioClip(url, AudioType.MPEG))
             {
                 // A missing file only logs to the console and leaves the previous clip and
@@ -67,7 +67,7 @@ public class AudioPlayerManager : MonoBehaviour
                     musicLength = audioSource.clip.length;
                 }
             }
-        }else if(Path.GetExtension(url) == ".wav"){
+        }else if(Path.GetExtension(url).ToLower() == ".wav"){
             using(UnityWebRequest request = UnityWebRequestMultimedia.GetAudioClip(url, AudioType.WAV)){
                 if(File.Exists(fileName) == false){
                     Debug.Log("File not found.");

@@ -86,8 +86,8 @@ public class CreateCheckManager : MonoBehaviour
             gameManager.ErrorMessage("すでにそのデータは存在しています。\nLoadボタンからロードしてください。");
             return;
         }
-        // The extension check is exact and case-sensitive, so ".MP3" is rejected.
-        if (System.IO.Path.GetExtension(musicDataPath) != ".mp3" && System.IO.Path.GetExtension(musicDataPath) != ".wav")
+        // The extension check ignores case, so ".MP3" is taken too.
+        if (System.IO.Path.GetExtension(musicDataPath).ToLower() != ".mp3" && System.IO.Path.GetExtension(musicDataPath).ToLower() != ".wav")
         {
             gameManager.ErrorMessage("音声ファイルの拡張子はmp3またはwavにしてください。");
             return;

@@ -27,7 +27,7 @@ public class CurrentTimeDisplayer : MonoBehaviour
     // Whole minutes, e.g. 125 seconds gives 2 minutes and 5 seconds.
     minute = (second - (int)(second % 60)) / 60;
     second = (int)(second % 60);
-    // Hundredths of a second, e.g. 3.47 gives 47; single digits are not padded.
+    // Hundredths of a second, e.g. 3.47 gives 47.
     float microSecond = (float)(System.Math.Floor((currentTime - (float)System.Math.Floor(currentTime)) * 100));
 
     if (second < 10)
@@ -49,10 +49,10 @@ public class CurrentTimeDisplayer : MonoBehaviour
     }
 
     textMeshProUGUI.text = minuteString + ":" + secondString + ":" + microSecond.ToString();
-    // A zero shows as "00" so the field keeps two digits in that case.
-    if (microSecond == 0.0f)
+    // A single digit gets a leading "0", e.g. "05", so the field keeps two digits.
+    if (microSecond < 10.0f)
     {
-      textMeshProUGUI.text += "0";
+      textMeshProUGUI.text = textMeshProUGUI.text.Insert(textMeshProUGUI.text.Length - 1, "0");
     }
   }
 }

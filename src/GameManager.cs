@@ -355,8 +355,8 @@ public class GameManager : MonoBehaviour
             {
                 if (File.Exists(musicDataPath))
                 {
-                    // The extension check is case-sensitive, so ".MP3" or ".WAV" is rejected.
-                    if (Path.GetExtension(musicDataPath) == ".mp3" || Path.GetExtension(musicDataPath) == ".wav")
+                    // The extension check ignores case, so ".MP3" or ".WAV" is taken too.
+                    if (Path.GetExtension(musicDataPath).ToLower() == ".mp3" || Path.GetExtension(musicDataPath).ToLower() == ".wav")
                     {
                         Instantiate(loadCheck).GetComponent<LoadCheckManager>().Create(this);
                     }

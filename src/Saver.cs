@@ -349,7 +349,7 @@ public class Saver : MonoBehaviour
   public void Load()
   {
     data loadData = new data();
-    FileStream loadStream = new FileStream(gameManagerScript.saveDataPath, FileMode.Open);
+    using FileStream loadStream = new FileStream(gameManagerScript.saveDataPath, FileMode.Open);
     BinaryReader loadReader = new BinaryReader(loadStream);
     loadData.composerNameScale = loadReader.ReadBytes(20);
     // Decodes the 20-byte header into a length in chars.

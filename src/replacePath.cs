@@ -38,8 +38,8 @@ public class ReplacePath : MonoBehaviour
         if(pathNumber == 3)
         {
             // Beat divide is floored to a whole number and clamped to at least 1, so "2.7" gives 2
-            // and "0.5" gives 1.
-            if((int)System.Math.Floor(float.Parse(inputField.text)) < 1)
+            // and "0.5" or an empty field gives 1.
+            if(inputField.text == "" || (int)System.Math.Floor(float.Parse(inputField.text)) < 1)
             {
                 gameManager.GetComponent<GameManager>().beatDivide = 1;
                 inputField.text = "1";
