@@ -25,8 +25,8 @@ public class CurrentTimeDisplayer : MonoBehaviour
     float currentTime = gameManager.GetComponent<GameManager>().playingTime;
     second = (int)(System.Math.Floor(currentTime));
     // Whole minutes, e.g. 125 seconds gives 2 minutes and 5 seconds.
-    minute = (second - (int)(second % 60)) / 60;
-    second = (int)(second % 60);
+    minute = (second - second % 60) / 60;
+    second = second % 60;
     // Hundredths of a second, e.g. 3.47 gives 47.
     float microSecond = (float)(System.Math.Floor((currentTime - (float)System.Math.Floor(currentTime)) * 100));
 

@@ -560,7 +560,7 @@ public class GameManager : MonoBehaviour
             {
                 // Entries stay sorted by start beat because the loop stops at the first entry
                 // starting after currentBeat. If none does, the new entry is appended at the end.
-                bpm.Insert(settingPosition, new List<float> { (float)currentBeat, bpmToPutIn });
+                bpm.Insert(settingPosition, new List<float> { currentBeat, bpmToPutIn });
                 destroyLines = 2;
             }
             
@@ -741,7 +741,7 @@ public class GameManager : MonoBehaviour
                 divide1 = currentSecond * (bpm[i][1] / 60);
 
                 currentBeat += (int)Mathf.Floor(currentSecond * (bpm[i][1] / 60));
-                beatRemainder = (float)(currentSecond * (bpm[i][1] / 60) - Mathf.Floor(currentSecond * (bpm[i][1] / 60)));
+                beatRemainder = currentSecond * (bpm[i][1] / 60) - Mathf.Floor(currentSecond * (bpm[i][1] / 60));
                 isLast = false;
                 break;
             }
@@ -765,7 +765,7 @@ public class GameManager : MonoBehaviour
                 divide1 = currentSecond * (bpm[bpm.Count - 1][1] / 60);
 
                 currentBeat += (int)Mathf.Floor(currentSecond * (bpm[bpm.Count - 1][1] / 60));
-                beatRemainder = (float)(currentSecond * (bpm[bpm.Count - 1][1] / 60) - Mathf.Floor(currentSecond * (bpm[bpm.Count - 1][1] / 60)));
+                beatRemainder = currentSecond * (bpm[bpm.Count - 1][1] / 60) - Mathf.Floor(currentSecond * (bpm[bpm.Count - 1][1] / 60));
 
             }
         }
