@@ -361,7 +361,6 @@ public class Saver : MonoBehaviour
     loadData.bpm = loadReader.ReadBytes(bpmsLength * 2);
     gameManagerScript.bpm = new List<List<float>>();
     List<string> bpmsStringList = Encoding.Unicode.GetString(loadData.bpm).Split('~').ToList();
-    List<string> bpmStringList = new List<string>();
     // An empty section splits to one "" entry, so that case leaves the list empty.
     if (bpmsStringList.Count != 0 && bpmsStringList[0] != "")
     {
@@ -487,7 +486,6 @@ public class Saver : MonoBehaviour
     // If there is no saved speed data, each difficulty gets one default entry of 0, 4, 0, 1.
     gameManagerScript.easyNotesSpeed = new List<List<float>>();
     List<string> easySpeedStringList = Encoding.Unicode.GetString(loadData.easySpeed).Split('~').ToList();
-    List<string> speedStringList = new List<string>();
     Debug.Log(easySpeedStringList[0]);
     if (easySpeedStringList.Count != 0 && easySpeedStringList[0] != "")
     {
