@@ -531,7 +531,7 @@ public class GameManager : MonoBehaviour
         {
             settingPosition = bpm.Count;
 
-            bool isSameBpm=false;
+            bool isSameBeat=false;
 
             for (int i = 0; i < bpm.Count; i++)
             {
@@ -539,18 +539,18 @@ public class GameManager : MonoBehaviour
                 if (bpm[i][0] > currentBeat)
                 {
                     settingPosition = i;
-                    isSameBpm = false;
+                    isSameBeat = false;
                     break;
                 }
                 else if (bpm[i][0] == currentBeat)
                 {
                     settingPosition = i;
-                    isSameBpm = true;
+                    isSameBeat = true;
                     break;
                 }
             }
 
-            if (isSameBpm)
+            if (isSameBeat)
             {
                 bpm[settingPosition] = new List<float> { currentBeat, bpmToPutIn };
 
@@ -635,7 +635,7 @@ public class GameManager : MonoBehaviour
         {
             settingPosition = notesSpeed.Count;
 
-            bool isSameBpm = false;
+            bool isSameBeat = false;
 
             // Uses currentDivide from the last CalculateCurrntBeat call in Update, so the speed
             // change lands on the subdivision shown at the timeline cursor.
@@ -650,18 +650,18 @@ public class GameManager : MonoBehaviour
                 if (notesSpeed[i][0] + notesSpeed[i][2] / notesSpeed[i][1] > beatToWrite)
                 {
                     settingPosition = i;
-                    isSameBpm = false;
+                    isSameBeat = false;
                     break;
                 }
                 else if (notesSpeed[i][0] + notesSpeed[i][2] / notesSpeed[i][1] == beatToWrite)
                 {
                     settingPosition = i;
-                    isSameBpm = true;
+                    isSameBeat = true;
                     break;
                 }
             }
 
-            if (isSameBpm)
+            if (isSameBeat)
             {
                 notesSpeed[settingPosition] = new List<float> {currentBeat, beatDivide, currentDivide, speed };
 
@@ -726,7 +726,7 @@ public class GameManager : MonoBehaviour
 
         bool isLast = true;
 
-        float divide1 = 0;
+        float beatPosition = 0;
 
         // Walks the tempo segments in order, subtracting each whole segment's duration in seconds
         // from currentSecond until the remaining time falls inside one. Example: segments {0,120}
@@ -738,7 +738,7 @@ public class GameManager : MonoBehaviour
             // {0,120} followed by {8,...} that is 8 / 2 = 4 s.
             if (currentSecond <= (bpm[i + 1][0] - bpm[i][0]) / (bpm[i][1] / 60))
             {
-                divide1 = currentSecond * (bpm[i][1] / 60);
+                beatPosition = currentSecond * (bpm[i][1] / 60);
 
                 currentBeat += (int)Mathf.Floor(currentSecond * (bpm[i][1] / 60));
                 beatRemainder = currentSecond * (bpm[i][1] / 60) - Mathf.Floor(currentSecond * (bpm[i][1] / 60));
@@ -762,7 +762,7 @@ public class GameManager : MonoBehaviour
 
             if (bpm.Count > 0)
             {
-                divide1 = currentSecond * (bpm[bpm.Count - 1][1] / 60);
+                beatPosition = currentSecond * (bpm[bpm.Count - 1][1] / 60);
 
                 currentBeat += (int)Mathf.Floor(currentSecond * (bpm[bpm.Count - 1][1] / 60));
                 beatRemainder = currentSecond * (bpm[bpm.Count - 1][1] / 60) - Mathf.Floor(currentSecond * (bpm[bpm.Count - 1][1] / 60));
@@ -772,9 +772,9 @@ public class GameManager : MonoBehaviour
 
         // Only the fractional beat is kept, so currentDivide counts whole subdivisions into the
         // beat. Example: fraction 0.6 with beatDivide 4 gives floor(2.4) = 2.
-        divide1 = divide1 - Mathf.Floor(divide1);
+        beatPosition = beatPosition - Mathf.Floor(beatPosition);
 
-        currentDivide = Mathf.Floor(divide1 / (1 / beatDivide));
+        currentDivide = Mathf.Floor(beatPosition / (1 / beatDivide));
 
         return currentBeat;
     }
