@@ -28,7 +28,7 @@ public class CurrentTimeDisplayer : MonoBehaviour
     minute = (second - second % 60) / 60;
     second = second % 60;
     // Hundredths of a second, e.g. 3.47 gives 47.
-    float microSecond = (float)(System.Math.Floor((currentTime - (float)System.Math.Floor(currentTime)) * 100));
+    float centiSecond = (float)(System.Math.Floor((currentTime - (float)System.Math.Floor(currentTime)) * 100));
 
     if (second < 10)
     {
@@ -48,9 +48,9 @@ public class CurrentTimeDisplayer : MonoBehaviour
       minuteString = minute.ToString();
     }
 
-    textMeshProUGUI.text = minuteString + ":" + secondString + ":" + microSecond.ToString();
+    textMeshProUGUI.text = minuteString + ":" + secondString + ":" + centiSecond.ToString();
     // A single digit gets a leading "0", e.g. "05", so the field keeps two digits.
-    if (microSecond < 10.0f)
+    if (centiSecond < 10.0f)
     {
       textMeshProUGUI.text = textMeshProUGUI.text.Insert(textMeshProUGUI.text.Length - 1, "0");
     }
